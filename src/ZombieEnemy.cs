@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing to BaseEnemy; Start and Update are empty.
+/// </summary>
+public class ZombieEnemy : BaseEnemy {
+
+	// Use this for initialization
+	void Start () {
+		
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+	}
+}
