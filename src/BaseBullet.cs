@@ -9,10 +9,14 @@ public class BaseBullet : MonoBehaviour {
 	public Action<BaseBullet> BulletFlyEndEvent;
 	protected BulletInfo bulletInfo;
 	protected Transform Source;
+	/// <summary>
+	/// Shot data and source are stored before SetDefault runs, so overrides can use them.
+	/// </summary>
 	public virtual void StartShow(BulletInfo bulletinfo, Transform source){
 		gameObject.SetActive(true);
 		bulletInfo = bulletinfo;
 		Source = source;
+		SetDefault();
 	}
 	public void HardEndFly() {
 		SetDefault();

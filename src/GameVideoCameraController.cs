@@ -104,6 +104,7 @@ public class GameVideoCameraController : MonoBehaviour {
     /// </summary>
     public void StartShowCameras() {
         Debug.Log("Start Camera: " + IDCamera);
+        SaveController.IDLastShowedCamera = IDCamera;
         MainCamera.enabled = false;
         if(ActiveCameras[IDCamera] != null) {
             ActiveCameras[IDCamera].ActiveCamera = true;

@@ -98,6 +98,7 @@ public class Player : MonoBehaviour, IBattleUnit{
 	}
 	private void Update(){
 		CheckWalkForAnimation();
+		CompasRotation();
 	}
 	/// <summary>
 	/// Drain runs after Update so that pick-ups and damage taken this frame are already counted.
@@ -347,6 +348,7 @@ public class Player : MonoBehaviour, IBattleUnit{
 	/// </summary>
 	public List<BackpackObjectForSave> GetBackPackForSaveList(){
 		var list =  backPack.GetBackPackItemsForSave();
+		if (weaponController.ActiveWeapon == TypeWeapon.None) return list;
 		var objWeapon = new BackpackObject(StaticData.Backpackobjects.Find(x => x.type == weaponController.ConvertTypeWeaponToTags(weaponController.ActiveWeapon)));
 		var forSaveWeapon = new BackpackObjectForSave(objWeapon);
 		forSaveWeapon.Value = AmmoCount;

@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 using UnityEngine.UI;
 
-public class ZombieEnemy : BaseEnemy
+public partial class ZombieEnemy : BaseEnemy
 {
     public CapsuleCollider collider;
     public override void LookForward()

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Adds nothing to BaseEnemy; Start and Update are empty.
 /// </summary>
-public class ZombieEnemy : BaseEnemy {
+public partial class ZombieEnemy : BaseEnemy {
 
 	// Use this for initialization
 	void Start () {

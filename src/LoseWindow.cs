@@ -1,0 +1,6 @@
+// Shown when the player dies.
+public class LoseWindow : BaseWindow {
+	public void OpenWindow(){
+		ShowWindow();
+	}
+}

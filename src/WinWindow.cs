@@ -1,0 +1,6 @@
+// Shown when the last night ends.
+public class WinWindow : BaseWindow {
+	public void OpenWindow(){
+		ShowWindow();
+	}
+}
