@@ -32,7 +32,7 @@ public static class Program
         Engine.SendFocus(false);
     }
 
-    static bool Command(string[] w)
+    public static bool Command(string[] w)
     {
         switch (w[0])
         {
