@@ -75,7 +75,7 @@ public class MenuTests
         foreach (var clear in new[] { "press MainController ClearAll", "press MainGameSceneController DeleteSaves" })
         {
             Play.Game();
-            Play.Type("press Player PressButtonGetResources", "quit");
+            Play.Type("press Player PressButtonGetResources", "wait 0.02", "quit");
             Play.Game(fresh: false);
             Assert.Equal("0", Play.Find<Player>().AmmoTextCount.text);   // a load holds no weapon
             if (clear.Contains("ClearAll")) Play.Menu(fresh: false);
