@@ -36,7 +36,6 @@ public static class SceneBuilder
         // The player: the first-person controller's object, its capsule centred on it (eyes 0.8 up).
         var playerGo = Obj("Player", null, 750, 0, 750);
         playerGo.tag = "Player";
-        playerGo.layer = 11;   // the layer rockets leave out (Rocket's ~(1 << 11))
         var player = Add<Player>(playerGo);
         var playerGUI = Add<PlayerInteractionGUI>(playerGo);
         var fpc = Add<FirstPersonController>(playerGo);
