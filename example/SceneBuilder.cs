@@ -148,6 +148,7 @@ public static class SceneBuilder
         map.mapPlayer = Obj("MapPlayer", mapGo).transform;
         map.rend = Add<Renderer>(mapGo);
         map.anim = Add<Animator>(mapGo);
+        map.anim.updateMode = AnimatorUpdateMode.UnscaledTime;   // the pause menu animates while time is stopped
         map.anim.AddClipEvent("Activate=True", 0.5f, "OpenEnd");
         map.anim.AddClipEvent("Activate=False", 0.5f, "CloseEnd");
         mapWindow.map = map;

@@ -5,6 +5,8 @@ using System.Globalization;
 
 namespace UnityEngine
 {
+    public enum AnimatorUpdateMode { Normal, AnimatePhysics, UnscaledTime }
+
     public class Animator : Behaviour
     {
         // A clip event of the host's: when `When` happens, Message is sent Delay seconds later.
@@ -15,6 +17,7 @@ namespace UnityEngine
         List<Pending> pending = new List<Pending>();
         Dictionary<string, object> parameters = new Dictionary<string, object>();
         public float playbackTime;
+        public AnimatorUpdateMode updateMode;   // UnscaledTime: clip events run while time is stopped
 
         // Host-facing: `when` is a trigger name, "name=value" (bools as True/False), a state name given to Play, or "Rebind".
         public void AddClipEvent(string when, float delay, string message, object argument = null) =>
@@ -56,7 +59,7 @@ namespace UnityEngine
         internal override void EngineUpdate()
         {
             if (!enabled) return;
-            foreach (Pending p in pending) p.Left -= Time.deltaTime;
+            foreach (Pending p in pending) p.Left -= updateMode == AnimatorUpdateMode.UnscaledTime ? Engine.FrameSeconds : Time.deltaTime;
             while (enabled && gameObject.activeInHierarchy)
             {
                 Pending due = pending.Find(p => p.Left <= 1e-4f); // float sums of deltaTime fall short by a hair

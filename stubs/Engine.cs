@@ -18,7 +18,7 @@ namespace UnityEngine
         internal static int? pendingScene;
         internal static event Action Resetting; // part B's statics clear themselves here
         static int fixedSteps, frameEnds;
-        const float FrameSeconds = 0.02f;
+        internal const float FrameSeconds = 0.02f;
 
         public static bool QuitRequested { get; set; }
         public static IEnumerable<GameObject> AllObjects => objects.Where(o => !o.destroyed).ToList();
