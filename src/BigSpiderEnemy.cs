@@ -113,10 +113,10 @@ public class BigSpiderEnemy : BaseEnemy {
     }
 
     /// <summary>
-    /// Hides the base EnemyIsDie without unsubscribing ILostTargetEvent or clearing
+    /// Overrides the base EnemyIsDie without unsubscribing ILostTargetEvent or clearing
     /// ActiveBattleUnit.
     /// </summary>
-    public void EnemyIsDie(IBattleUnit enemy) {
+    public override void EnemyIsDie(IBattleUnit enemy) {
         ActiveBattleUnit.YouDieIDontRememberyou(EnemyIsDie);
         stateAI = StateAI.None;
         if(IsDeath) {

@@ -134,7 +134,7 @@ public class SmallSpiderEnemy : BaseEnemy {
 	/// Unsubscribes from the dead target and, if still alive, walks off and hands control back to
 	/// the win-walk handler.
 	/// </summary>
-	public void EnemyIsDie(IBattleUnit enemy)
+	public override void EnemyIsDie(IBattleUnit enemy)
 	{
 		ActiveBattleUnit.YouDieIDontRememberyou(EnemyIsDie);
 		stateAI = StateAI.None;

@@ -116,7 +116,7 @@ public partial class ZombieEnemy : BaseEnemy
         if(agent.TargetTransform == null) return;
         agent.TargetCompleteEvent += EndWalkToTargetHandler;
     }
-    public void EnemyIsDie(IBattleUnit enemy)
+    public override void EnemyIsDie(IBattleUnit enemy)
     {
         ActiveBattleUnit.YouDieIDontRememberyou(EnemyIsDie);
         stateAI = StateAI.None;
