@@ -42,8 +42,7 @@ public class BaseEnemy : MonoBehaviour, IBattleUnit {
     public IBattleUnit ActiveBattleUnit;
 
     public EnemySoundsComponent sounds;
-    [HideInInspector]
-    public bool IsReadyToLive = true;
+    public bool IsReadyToLive { get { return Time.time >= NowTimeForRessuraction; } }
     public float TimeForRessuraction;
     protected float NowTimeForRessuraction;
 
@@ -119,11 +118,10 @@ public class BaseEnemy : MonoBehaviour, IBattleUnit {
             IdieEvent(this);
         }
         EndAnimationStepEvent += DeathEnd;
-        // The enemy cannot be spawned again until TimeForRessuraction seconds pass in LateUpdate.
-        NowTimeForRessuraction = TimeForRessuraction;
+        // The enemy cannot be spawned again until TimeForRessuraction seconds have passed.
+        NowTimeForRessuraction = Time.time + TimeForRessuraction;
         agent.AgentDie();
         IsDeath = true;
-        IsReadyToLive = false;
     }
 
 
@@ -285,14 +283,6 @@ public class BaseEnemy : MonoBehaviour, IBattleUnit {
     Vector3 NextPoint = Vector3.zero;
     public virtual void LateUpdate() {
         Debug.DrawLine(transform.position, NextPoint, Color.black);
-        // Counts down the respawn delay started in DeathStart.
-        if(!IsReadyToLive) {
-            NowTimeForRessuraction -= Time.deltaTime;
-            if(NowTimeForRessuraction <= 0) {
-                IsReadyToLive = true;
-                Debug.Log("IsReadyToLive " + IsReadyToLive);
-            }
-        }
     }
 
     #region IBattleUnit implementation
