@@ -201,7 +201,7 @@ public class BaseEnemy : MonoBehaviour, IBattleUnit {
 
     public void ChangeActivity(bool activity) {
         gameObject.SetActive (activity);
-        if(activity) { 
+        if(activity && visibleHandler.IsVisible) { 
             ContinueAIProcess();
         }
         else { 
