@@ -111,6 +111,7 @@ public class SmallSpiderEnemy : BaseEnemy {
 		this.EndAnimationStepEvent += EndAttackHanler;
 		// Integer range picks attack variant 1, 2 or 3; 0 means no attack.
 		this.anim.SetInteger("Attack",Random.Range(1,4));
+		this.sounds.PlayAttack();
 	}
 	
 	/// <summary>
