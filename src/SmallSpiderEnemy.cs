@@ -111,6 +111,7 @@ public class SmallSpiderEnemy : BaseEnemy {
 		this.EndAnimationStepEvent += EndAttackHanler;
 		// Integer range picks attack variant 1, 2 or 3; 0 means no attack.
 		this.anim.SetInteger("Attack",Random.Range(1,4));
+		this.sounds.PlayAttack();
 	}
 	
 	/// <summary>
@@ -134,7 +135,7 @@ public class SmallSpiderEnemy : BaseEnemy {
 	/// Unsubscribes from the dead target and, if still alive, walks off and hands control back to
 	/// the win-walk handler.
 	/// </summary>
-	public void EnemyIsDie(IBattleUnit enemy)
+	public override void EnemyIsDie(IBattleUnit enemy)
 	{
 		ActiveBattleUnit.YouDieIDontRememberyou(EnemyIsDie);
 		stateAI = StateAI.None;
