@@ -5,7 +5,7 @@ using System.Globalization;
 
 namespace UnityEngine
 {
-    public enum AnimatorUpdateMode { Normal, AnimatePhysics, UnscaledTime }
+    public enum AnimatorUpdateMode { Normal, UnscaledTime }
 
     public class Animator : Behaviour
     {
@@ -22,9 +22,6 @@ namespace UnityEngine
         // Host-facing: `when` is a trigger name, "name=value" (bools as True/False), a state name given to Play, or "Rebind".
         public void AddClipEvent(string when, float delay, string message, object argument = null) =>
             clipEvents.Add(new ClipEvent { When = when, Delay = delay, Message = message, Argument = argument });
-
-        // Host-facing read access: the parameters as set since the last Rebind.
-        public IReadOnlyDictionary<string, object> Parameters => parameters;
 
         public void SetBool(string name, bool value) => Set(name, value);
         public void SetFloat(string name, float value) => Set(name, value);

@@ -3,12 +3,11 @@ using System;
 
 namespace UnityEngine
 {
-    public enum AudioRolloffMode { Logarithmic, Linear, Custom }
+    public enum AudioRolloffMode { Logarithmic, Linear }
 
     public class AudioClip : Object
     {
         public AudioClip(string name) { this.name = name; }
-        public static AudioClip Create(string name) => new AudioClip(name);
     }
 
     public class AudioSource : Behaviour

@@ -17,10 +17,8 @@ namespace UnityEngine
         public bool CompareTag(string t) => go.tag == t;
 
         public T GetComponent<T>() => go.GetComponent<T>();
-        public Component GetComponent(Type type) => go.GetComponent(type);
         public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> result) => go.GetComponentsInChildren(includeInactive, result);
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) =>
             go.SendMessage(methodName, value, options);
 
@@ -120,7 +118,6 @@ namespace UnityEngine
             var m = Find(mb.GetType(), name, null, false);
             if (m != null) Invoke(mb, m, null);
         }
-        internal static bool Has(MonoBehaviour mb, string name) => Find(mb.GetType(), name, null, false) != null;
 
         // As in the engine, an exception in a script is logged and the frame goes on.
         static void Invoke(MonoBehaviour mb, MethodInfo m, object[] args)

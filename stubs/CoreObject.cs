@@ -20,7 +20,6 @@ namespace UnityEngine
             return an || bn ? an && bn : ReferenceEquals(a, b);
         }
         public static bool operator !=(Object a, Object b) => !(a == b);
-        public static implicit operator bool(Object o) => o != null;
         public override string ToString() => $"{name} ({GetType().Name})";
 
         // Takes effect at the end of the frame (or the first frame end t seconds of game time later).
@@ -31,12 +30,6 @@ namespace UnityEngine
         }
 
         public static GameObject Instantiate(GameObject original) => Cloner.Clone(original, out _);
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            if (original is GameObject go) return (T)(Object)Cloner.Clone(go, out _);
-            if (original is Component c) { Cloner.Clone(c.gameObject, out var map); return (T)map[c]; }
-            throw new ArgumentException("Instantiate: only GameObjects and components are copied here");
-        }
     }
 
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
@@ -50,7 +43,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
@@ -63,7 +55,6 @@ namespace UnityEngine
         public GameObject gameObject => this;
         public bool activeSelf => selfActive;
         public bool activeInHierarchy => selfActive && (tf.parentT == null || tf.parentT.gameObject.activeInHierarchy);
-        public bool CompareTag(string t) => tag == t;
         internal void SetActiveRaw(bool value) => selfActive = value;
 
         public void SetActive(bool value)
@@ -94,11 +85,6 @@ namespace UnityEngine
         {
             foreach (var c in components) if (!c.destroyed && c is T t) return t;
             return default;
-        }
-        public Component GetComponent(Type type)
-        {
-            foreach (var c in components) if (!c.destroyed && type.IsInstanceOfType(c)) return c;
-            return null;
         }
         public T GetComponentInParent<T>()
         {
@@ -136,12 +122,6 @@ namespace UnityEngine
                 if (!c.destroyed && c is MonoBehaviour mb && Messages.Send(mb, methodName, value)) received = true;
             if (!received && options == SendMessageOptions.RequireReceiver)
                 Console.Error.WriteLine($"SendMessage {methodName} has no receiver! ({name})");
-        }
-
-        public static GameObject Find(string name)
-        {
-            foreach (var go in Engine.objects) if (!go.destroyed && go.name == name && go.activeInHierarchy) return go;
-            return null;
         }
     }
 

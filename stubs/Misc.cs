@@ -14,8 +14,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Console.WriteLine(message);
-        public static void LogWarning(object message) => Console.WriteLine(message);
-        public static void LogError(object message) => Console.Error.WriteLine(message);
         public static void DrawLine(Vector3 start, Vector3 end, Color color = default, float duration = 0) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color = default, float duration = 0) { }
     }
@@ -45,8 +43,6 @@ namespace UnityEngine
     public sealed class RequireComponent : Attribute
     {
         public RequireComponent(Type type) { }
-        public RequireComponent(Type type, Type type2) { }
-        public RequireComponent(Type type, Type type2, Type type3) { }
     }
 }
 

@@ -4,7 +4,6 @@ namespace UnityEngine
     public class Sprite : Object
     {
         public Sprite(string name) { this.name = name; }
-        public static Sprite Create(string name) => new Sprite(name);
     }
 
     public class CanvasGroup : Behaviour
