@@ -46,8 +46,10 @@ namespace UnityEngine
             Happened(name + "=" + Convert.ToString(value, CultureInfo.InvariantCulture));
         }
 
+        // Entering a state that has clip events cuts the clip of the state left: its pending events are dropped.
         void Happened(string what)
         {
+            if (clipEvents.Exists(e => e.When == what)) pending.RemoveAll(p => p.Event.When != what);
             foreach (ClipEvent e in clipEvents)
                 if (e.When == what) pending.Add(new Pending { Left = e.Delay, Event = e });
         }

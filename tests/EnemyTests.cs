@@ -168,4 +168,19 @@ public class EnemyTests
         Assert.Subset(clips, new[] { "Idle", "Walk", "Attack", "Damage", "Death" }.Select(c => "SmallSpider" + c).ToHashSet());
         Assert.Equal(1, source.spatialBlend);
     }
+
+    // Killed mid-swing, a zombie's pending blow is cut with its attack clip: it dies cleanly and drops loot.
+    [Fact]
+    public void ZombieKilledMidSwingDiesCleanly()
+    {
+        Start();
+        var zombie = E("Zombie");
+        var player = Play.Find<Player>();
+        Play.Type(Face(zombie.transform, 3));
+        for (int i = 0; i < 300 && player.hp == 100; i++) Play.Type("wait 0.02");
+        Play.Type("wait 0.5");
+        zombie.SendMessage("Damage", new object[] { 500f, player.transform });
+        Play.Type("wait 8");
+        Assert.Contains(Engine.AllObjects, o => o.name.StartsWith("Loot") && o.activeInHierarchy);
+    }
 }
