@@ -209,7 +209,7 @@ public static class SceneBuilder
         var bigSpider = Enemy<BigSpiderEnemy>(prefabs, TypeFauna.BigSpider, 3.5f, 150, 8, 60, TypeFauna.BigSpider, TypeFauna.SmallSpider);
         bigSpider.anim = Add<Animator>(bigSpider.gameObject);
         bigSpider.anim.AddClipEvent("Attack", 0.8f, "EndAnimationClip");
-        bigSpider.anim.AddClipEvent("Dead=True", 1f, "EndAnimationClip");
+        bigSpider.anim.AddClipEvent("Dead=True", 1f, "EndAnimationClip", cuts: true);
         bigSpider.visibleHandler = Body(bigSpider.gameObject);
         Box(bigSpider.gameObject, 3, 2, 3);
 
@@ -217,7 +217,7 @@ public static class SceneBuilder
         smallSpider.anim = Add<Animator>(smallSpider.gameObject);
         foreach (var attack in new[] { "Attack=1", "Attack=2", "Attack=3" })
             smallSpider.anim.AddClipEvent(attack, 0.6f, "EndAnimationClip");
-        smallSpider.anim.AddClipEvent("Death=True", 1f, "EndAnimationClip");
+        smallSpider.anim.AddClipEvent("Death=True", 1f, "EndAnimationClip", cuts: true);
         smallSpider.visibleHandler = Body(smallSpider.gameObject);
         Box(smallSpider.gameObject, 1.2f, 2, 1.2f);
 
@@ -225,7 +225,7 @@ public static class SceneBuilder
         zombie.anim = Add<Animator>(zombie.gameObject);
         zombie.anim.AddClipEvent("Attack", 0.4f, "AttackingStep", 10f);   // the blow lands half-way
         zombie.anim.AddClipEvent("Attack", 0.8f, "EndAnimationClip");
-        zombie.anim.AddClipEvent("Death=True", 1f, "EndAnimationClip");
+        zombie.anim.AddClipEvent("Death=True", 1f, "EndAnimationClip", cuts: true);
         zombie.visibleHandler = Body(zombie.gameObject);
         zombie.collider = Capsule(zombie.gameObject);
 

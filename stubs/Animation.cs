@@ -10,7 +10,7 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         // A clip event of the host's: when `When` happens, Message is sent Delay seconds later.
-        class ClipEvent { public string When, Message; public float Delay; public object Argument; }
+        class ClipEvent { public string When, Message; public float Delay; public object Argument; public bool Cuts; }
         class Pending { public float Left; public ClipEvent Event; }
 
         List<ClipEvent> clipEvents = new List<ClipEvent>();
@@ -20,8 +20,9 @@ namespace UnityEngine
         public AnimatorUpdateMode updateMode;   // UnscaledTime: clip events run while time is stopped
 
         // Host-facing: `when` is a trigger name, "name=value" (bools as True/False), a state name given to Play, or "Rebind".
-        public void AddClipEvent(string when, float delay, string message, object argument = null) =>
-            clipEvents.Add(new ClipEvent { When = when, Delay = delay, Message = message, Argument = argument });
+        // `cuts`: the state it enters is reached from any state and cuts the clip playing, whose pending events are dropped.
+        public void AddClipEvent(string when, float delay, string message, object argument = null, bool cuts = false) =>
+            clipEvents.Add(new ClipEvent { When = when, Delay = delay, Message = message, Argument = argument, Cuts = cuts });
 
         public void SetBool(string name, bool value) => Set(name, value);
         public void SetFloat(string name, float value) => Set(name, value);
@@ -46,10 +47,9 @@ namespace UnityEngine
             Happened(name + "=" + Convert.ToString(value, CultureInfo.InvariantCulture));
         }
 
-        // Entering a state that has clip events cuts the clip of the state left: its pending events are dropped.
         void Happened(string what)
         {
-            if (clipEvents.Exists(e => e.When == what)) pending.RemoveAll(p => p.Event.When != what);
+            if (clipEvents.Exists(e => e.When == what && e.Cuts)) pending.RemoveAll(p => p.Event.When != what);
             foreach (ClipEvent e in clipEvents)
                 if (e.When == what) pending.Add(new Pending { Left = e.Delay, Event = e });
         }
