@@ -11,10 +11,7 @@ public class Sounder : MonoBehaviour {
 		instance = this;
 	}
 	public static void Play(string clipName){
-		if (instance == null) return;
-		var clip = instance.Clips.Find(x => x.name == clipName);
-		if (clip == null) return;
-		instance.Source.clip = clip;
+		instance.Source.clip = instance.Clips.Find(x => x.name == clipName);
 		instance.Source.Play();
 	}
 }

@@ -16,7 +16,7 @@ static class Play
     public static void Menu(bool fresh = true)
     {
         if (fresh) PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".json");
-        else PlayerPrefs.FilePath = PlayerPrefs.FilePath;
+        else PlayerPrefs.FilePath = PlayerPrefs.FilePath;   // setting the path reads the file again
         Console.SetOut(output); Console.SetError(errors);
         output.GetStringBuilder().Clear(); errors.GetStringBuilder().Clear();
         StaticData.IsInited = false;
