@@ -41,7 +41,7 @@ public static class Program
             case "hold" when w.Length == 2: CrossPlatformInputManager.SetButtonDown(w[1]); return true;
             case "release" when w.Length == 2: CrossPlatformInputManager.SetButtonUp(w[1]); return true;
             case "axis" when w.Length == 3: CrossPlatformInputManager.SetAxis(w[1], Num(w[2])); return true;
-            case "key" when w.Length == 2: Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true)); return true;
+            case "key" when w.Length == 2 && Enum.TryParse(w[1], true, out KeyCode key): Input.PressKey(key); return true;
             case "place" when w.Length is 5 or 6: Place(w); return true;
             case "show" when w.Length == 1: Show(); return true;
             default: return false;

@@ -35,7 +35,12 @@ public class BackpackWindow : BaseWindow {
 		if (held != null) Use(held);
 	}
 	// Taken out before it is handed on, so a weapon put back by UseWeapon gets its own line.
+	// A weapon tapped while a swap is under way (the held weapon changes only when the holster ends)
+	// stays in the backpack.
 	void Use(BackpackObject obj){
+		var weapons = player.weaponController;
+		if (obj.type != Tags.Conserve && obj.type != Tags.Aid && obj.type != Tags.RadiationCure
+			&& weapons.NextActiveWeapon != TypeWeapon.None && weapons.NextActiveWeapon != weapons.ActiveWeapon) return;
 		items.Remove(obj);
 		Refresh();
 		switch (obj.type){

@@ -19,7 +19,9 @@ public class GameController : MonoBehaviour {
 		dayNightController.NightStartEvent += player.GetComponent<PlayerInteractionGUI>().effectWindow.SayAboutNumberNight;
 		dayNightController.LastNightEndEvent += gui.OpenWinWindow;
 	}
+	// A dead player wins nothing: the nights stop.
 	void PlayerDie(IBattleUnit unit){
+		dayNightController.enabled = false;
 		player.GetComponent<PlayerInteractionGUI>().ShowDeathPlayer();
 		gui.OpenLoseWindow();
 	}

@@ -42,14 +42,13 @@ public class Rocket : MonoBehaviour
     {
         if (IsFly)
         {
-            if (Vector3.Distance(transform.position, startPos) >= 100)
-                EndFly();
-
             RaycastHit hit;
             Ray ray = new Ray(transform.position, transform.forward);
+            if (Vector3.Distance(transform.position, startPos) >= 100)
+                EndFly();
             // Probes 2 units ahead, ignoring layer 11, so a surface is found before the next
             // one-unit step passes it.
-            if (Physics.Raycast(ray, out hit, 2, ~(1 << 11)))
+            else if (Physics.Raycast(ray, out hit, 2, ~(1 << 11)))
             {
                 EndFly();
             }

@@ -29,4 +29,15 @@ public class BackpackTests
         Assert.Equal("Ak47: 90", pack.ItemsText.text);
         Assert.Equal("60", player.AmmoTextCount.text);
     }
+
+    // A weapon tapped while the held one is still being holstered stays in the backpack.
+    [Fact]
+    public void AWeaponTappedDuringASwapStaysInTheBackpack()
+    {
+        Play.Game();
+        var pack = Play.Find<Player>().backPack;
+        Play.Type("press BackpackWindow UseItem 0", "wait 0.1", "press BackpackWindow UseItem 0", "wait 2");
+        Assert.Equal("Ak47: 90", pack.ItemsText.text);
+        Assert.Equal("60", Play.Find<Player>().AmmoTextCount.text);
+    }
 }

@@ -81,4 +81,22 @@ public class WeatherTests
         }
         finally { StaticData.daySpeedMultiplier = 1; }
     }
+
+    // A dead player wins nothing: the nights stop with his death.
+    [Fact]
+    public void NightsStopWhenThePlayerDies()
+    {
+        Play.Game();
+        var player = Play.Find<Player>();
+        StaticData.daySpeedMultiplier = 20;
+        try
+        {
+            player.SendMessage("Damage", new object[] { 200f, player.transform });
+            Play.Type("wait 130");
+            Assert.True(Play.Object("LoseWindow").activeSelf);
+            Assert.False(Play.Object("WinWindow").activeSelf);
+            Assert.Equal("", Play.Find<Text>("NightCountText").text);
+        }
+        finally { StaticData.daySpeedMultiplier = 1; }
+    }
 }
