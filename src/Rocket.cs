@@ -42,13 +42,14 @@ public class Rocket : MonoBehaviour
     {
         if (IsFly)
         {
-            RaycastHit hit;
-            Ray ray = new Ray(transform.position, transform.forward);
             if (Vector3.Distance(transform.position, startPos) >= 100)
                 EndFly();
+
+            RaycastHit hit;
+            Ray ray = new Ray(transform.position, transform.forward);
             // Probes 2 units ahead, ignoring layer 11, so a surface is found before the next
-            // one-unit step passes it.
-            else if (Physics.Raycast(ray, out hit, 2, ~(1 << 11)))
+            // one-unit step passes it; a rocket that ended at 100 units does not probe.
+            if (IsFly && Physics.Raycast(ray, out hit, 2, ~(1 << 11)))
             {
                 EndFly();
             }
