@@ -108,15 +108,16 @@ public class BigSpiderEnemy : BaseEnemy {
         if(agent.TargetTransform == null) return;
         // Deals 10 damage with this transform as attacker, so the target can strike back.
         agent.TargetTransform.SendMessage("Damage", new object[] {10f, transform}, SendMessageOptions.DontRequireReceiver);
-        // Subscribing again makes the next arrival strike again, looping the attack.
-        agent.TargetCompleteEvent += EndWalkToTargetHandler;
+        // Subscribing again makes the next arrival strike again, looping the attack, unless the blow
+        // killed the target and so ended the fight.
+        if(agent.TargetTransform != null) agent.TargetCompleteEvent += EndWalkToTargetHandler;
     }
 
     /// <summary>
-    /// Overrides the base EnemyIsDie without unsubscribing ILostTargetEvent or clearing
-    /// ActiveBattleUnit.
+    /// Overrides the base EnemyIsDie without clearing ActiveBattleUnit.
     /// </summary>
     public override void EnemyIsDie(IBattleUnit enemy) {
+        agent.ILostTargetEvent -= StopAttacking;
         ActiveBattleUnit.YouDieIDontRememberyou(EnemyIsDie);
         stateAI = StateAI.None;
         if(IsDeath) {

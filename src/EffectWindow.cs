@@ -87,7 +87,8 @@ public class EffectWindow : MonoBehaviour
 		int count = 30;
 		Handheld.Vibrate();
 		PersanController.enabled = false;
-		Quaternion NormAngle = CameraPlayer.rotation;
+		// Saved without tilt, so a shake that starts during another one still ends level.
+		Quaternion NormAngle = Quaternion.Euler(CameraPlayer.eulerAngles.SetZ(0));
 		// count goes 30, 28 … 2, 0, so it stays even and reaches zero; 15 rounds of three physics
 		// steps tilt the camera left, level and right with shrinking angle.
 		while(count != 0)
@@ -107,8 +108,10 @@ public class EffectWindow : MonoBehaviour
 
 	IEnumerator CoroutineShowDeath()//экран затемнения
 	{
-		// Stops the fading damage flash so it does not fight the darkening.
+		// Stops the fading damage flash so it does not fight the darkening, and the camera shake so
+		// its end does not give the dead player control back.
 		StopCoroutine("CoroutineShowDamage");
+		StopCoroutine("CoroutineSakeCamera");
 		PersanController.enabled = false;
 		
 		Color color = DamageImage.color;

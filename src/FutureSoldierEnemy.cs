@@ -164,18 +164,21 @@ public class FutureSoldierEnemy : BaseEnemy {
 		this.agent.TargetCompleteEvent -= EndWalkToTargetHandler;
 		if(this.Shoots <= 0)
 		{
+			int tries = 0;
 			do
 			{
 				// Integer Random.Range(-1, 1) yields -1 or 0, so left or right with equal odds, 5
 				// to 9 units away.
 				this.RunAwayTarget.position = this.transform.position + ((Random.Range(-1, 1) < 0 ? -this.transform.right : this.transform.right) * Random.Range(5, 10));
-				// Retries until the navmesh returns at least one corner; a point that never yields
-				// a path keeps this loop spinning.
+				// Retries until the navmesh returns at least one corner, ten times at most: a soldier
+				// off the navmesh or boxed in gets no path at all.
 				NavMesh.CalculatePath(this.transform.position, this.RunAwayTarget.position, 1, PathHelper);
-			}while(PathHelper.corners.Length < 1);
+			}while(PathHelper.corners.Length < 1 && ++tries < 10);
 			
-			// The last corner is the nearest reachable point to the requested spot.
-			this.RunAwayTarget.position = PathHelper.corners[PathHelper.corners.Length-1];
+			// The last corner is the nearest reachable point to the requested spot; without a path
+			// the spot itself is kept.
+			if(PathHelper.corners.Length > 0)
+				this.RunAwayTarget.position = PathHelper.corners[PathHelper.corners.Length-1];
 			// Detached so the marker stays put while the soldier walks to it.
 			this.RunAwayTarget.SetParent(null);
 			this.agent.StopFollowingTransform();

@@ -45,8 +45,8 @@ public class LoopingAudioSource
             // call Update every frame.
             float newVolume = Mathf.Lerp(AudioSource.volume, TargetVolume, Time.deltaTime);
             AudioSource.volume = newVolume;
-            // The source stops only once the volume reaches exactly zero.
-            if(newVolume == 0f)
+            // The lerp never quite reaches zero, so a fade-out stops the source once it is inaudible.
+            if(TargetVolume == 0f && newVolume < 0.01f)
                 AudioSource.Stop();
         }
     }

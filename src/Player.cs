@@ -114,6 +114,8 @@ public class Player : MonoBehaviour, IBattleUnit{
 	/// throw on the cast.
 	/// </summary>
 	public void Damage(object[] damageParam){
+		// A dead player takes no more hits, so his death is handled once.
+		if (IDie) return;
 		float Damage = (float)damageParam[0];
 		Transform Enemy = (Transform)damageParam[1];
 		hp -= Damage;

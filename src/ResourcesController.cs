@@ -42,14 +42,14 @@ public class ResourcesController : MonoBehaviour {
 
     /// <summary>
     /// Every pickup is hidden, then only the saved indices are shown; an index must lie inside
-    /// Resources.
+    /// Resources. Destroyed entries are skipped, as in GetSaveResources.
     /// </summary>
     public void LoadResources(List<int> oldindex) {
         foreach(var res in Resources) {
-            res.SetActive(false);
+            if(res != null) res.SetActive(false);
         }
         for(int i = 0; i < oldindex.Count; i++) {
-            Resources[oldindex[i]].SetActive(true);
+            if(Resources[oldindex[i]] != null) Resources[oldindex[i]].SetActive(true);
         }
     }
   

@@ -128,7 +128,9 @@ public class SmallSpiderEnemy : BaseEnemy {
 		// SendMessage with DontRequireReceiver lets targets without a Damage method be ignored.
 		agent.TargetTransform.SendMessage("Damage", new object[]{5f, this.transform}, SendMessageOptions.DontRequireReceiver);
 		
-		this.agent.TargetCompleteEvent += EndWalkToTargetHandler;
+		// A blow that killed the target has ended the fight.
+		if(this.agent.TargetTransform != null)
+			this.agent.TargetCompleteEvent += EndWalkToTargetHandler;
 	}
 
 	/// <summary>
@@ -137,6 +139,7 @@ public class SmallSpiderEnemy : BaseEnemy {
 	/// </summary>
 	public override void EnemyIsDie(IBattleUnit enemy)
 	{
+		this.agent.ILostTargetEvent -= StopAttacking;
 		ActiveBattleUnit.YouDieIDontRememberyou(EnemyIsDie);
 		stateAI = StateAI.None;
 		if(IsDeath)

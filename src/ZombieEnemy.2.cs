@@ -118,6 +118,7 @@ public partial class ZombieEnemy : BaseEnemy
     }
     public override void EnemyIsDie(IBattleUnit enemy)
     {
+        agent.ILostTargetEvent -= StopAttacking;
         ActiveBattleUnit.YouDieIDontRememberyou(EnemyIsDie);
         stateAI = StateAI.None;
         // The state is cleared even when this creature is dead, but movement and animation are

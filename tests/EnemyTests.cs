@@ -169,6 +169,27 @@ public class EnemyTests
         Assert.Equal(1, source.spatialBlend);
     }
 
+    // A spider's blow that kills leaves no strike behind: walking off, it attacks nothing more.
+    [Fact]
+    public void SpiderThatKillsStrikesNoMore()
+    {
+        foreach (var kind in new[] { "BigSpider", "SmallSpider" })
+        {
+            Start();
+            var spider = E(kind);
+            var player = Play.Find<Player>();
+            player.hp = 1;
+            Play.Type(Face(spider.transform, 8));
+            for (int i = 0; i < 300 && player.hp > 0; i++) Play.Type("wait 0.02");
+            var source = spider.GetComponent<AudioSource>();
+            for (int i = 0; i < 1500; i++)
+            {
+                Play.Type("wait 0.02");
+                Assert.NotEqual(kind + "Attack", source.clip.name);
+            }
+        }
+    }
+
     // Killed mid-swing, a zombie's pending blow is cut with its attack clip: it dies cleanly and drops loot.
     [Fact]
     public void ZombieKilledMidSwingDiesCleanly()

@@ -89,7 +89,8 @@ public class SurvivalTests
         Assert.Equal(1, night.anim.playbackTime);
     }
 
-    // Job 18: a hit lowers hp, the bar's fills follow in turn, the red flash fades; a fatal hit has no flash.
+    // Job 18: a hit lowers hp, the bar's fills follow in turn, the red flash fades; a fatal hit has no
+    // flash, and a hit on the dead player is not a second death.
     [Fact]
     public void HitLowersHealthAndFlashesRed()
     {
@@ -111,9 +112,13 @@ public class SurvivalTests
         Assert.Equal(0.7f, bar.aux_fill.fillAmount, 3);
         Assert.Equal(0, image.color.a);
 
+        int deaths = 0;
+        player.SayMeWhenYouDie(u => deaths++);
         player.gameObject.SendMessage("Damage", new object[] { 80f, player.transform });
         Assert.Equal(0, player.hp);
         Assert.InRange(image.color.a, 0, 0.1f);   // no flash, only the start of the darkening
         Assert.True(Play.Object("LoseWindow").activeSelf);
+        player.gameObject.SendMessage("Damage", new object[] { 5f, player.transform });
+        Assert.Equal(1, deaths);
     }
 }
