@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Adds nothing to BaseEnemy; Start and Update are empty.
+/// Start and Update are empty; the zombie's AI is in ZombieEnemy.AI.cs.
 /// </summary>
 public partial class ZombieEnemy : BaseEnemy {
 
