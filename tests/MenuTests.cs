@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Scene 0's jobs: sound, Play, quit, store links, clearing saves.
+// Scene 0: sound, Play, quit, store links, clearing saves.
 public class MenuTests
 {
     static string SoundSprite => Play.Object("bSound").GetComponent<Image>().sprite.name;

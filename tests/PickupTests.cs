@@ -5,7 +5,7 @@ using Xunit;
 // Taking pickups in scene 1 and swapping weapons through the backpack.
 public class PickupTests
 {
-    // Job 13: the button shows for a pickup in view within 9 units; pressing it takes the pickup.
+    // The button shows for a pickup in view within 9 units; pressing it takes the pickup.
     [Fact]
     public void LookingAtAPickupShowsTheButtonAndPressingTakesIt()
     {
@@ -38,7 +38,7 @@ public class PickupTests
         Assert.Equal(Enumerable.Range(3, 8), SaveController.LoadPrefData<PlayerSaveData>("Data").Resources);
     }
 
-    // Job 14: the held weapon is holstered and put back with its rounds, its bullets in flight end,
+    // The held weapon is holstered and put back with its rounds, its bullets in flight end,
     // and the new one is drawn with its own rounds once the holster animation has ended.
     [Fact]
     public void UsingAWeaponHolstersTheHeldOneFirst()

@@ -20,7 +20,7 @@ public class ShootingTests
 
     static GameObject Explosion() => Engine.AllObjects.FirstOrDefault(o => o.name == "Explosion" && o.activeInHierarchy);
 
-    // Job 15: the AK-47 fires a shot each 0.2 s, each 5 damage to the aimed zombie, which turns on
+    // The AK-47 fires a shot each 0.2 s, each 5 damage to the aimed zombie, which turns on
     // the player; the crosshair widens and recovers; the bullets' paths fade and they go back to the pool.
     [Fact]
     public void HeldFireShootsTheAimedEnemyAndBulletsReturnToThePool()
@@ -58,7 +58,7 @@ public class ShootingTests
         Assert.Empty(Engine.ActiveComponents<ShotgunBullet>());
     }
 
-    // Job 16: picked-up shotgun and rockets. Pellets deal 5 each; a rocket flies along the aim,
+    // Picked-up shotgun and rockets. Pellets deal 5 each; a rocket flies along the aim,
     // blows up on the zombie, hurting it and the player by distance, or after 100 units; its
     // explosion shows 2 s and the rocket is removed.
     [Fact]

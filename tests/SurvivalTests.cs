@@ -6,7 +6,7 @@ using Xunit;
 // Survival in scene 1: hunger and radiation drain, radiation sources, the pause, a hit on the player.
 public class SurvivalTests
 {
-    // Job 11: food falls 100 in 300 s; no food and full radiation cost 1 hp a second each; 0 hp is death.
+    // Food falls 100 in 300 s; no food and full radiation cost 1 hp a second each; 0 hp is death.
     [Fact]
     public void HungerAndRadiationDrainHealthUntilDeath()
     {
@@ -30,7 +30,7 @@ public class SurvivalTests
         Assert.InRange(Play.Find<EffectWindow>().DamageImage.color.a, 0.01f, 0.6f);   // darkening
     }
 
-    // Job 12: the source wakes within its radius + 15 (checked every 2 s); nearer its centre is faster.
+    // The source wakes within its radius + 15 (checked every 2 s); nearer its centre is faster.
     [Fact]
     public void RadiationGrowsNearerTheSourceAndFarSourcesSleep()
     {
@@ -56,7 +56,7 @@ public class SurvivalTests
         Assert.False(source.activeSelf);
     }
 
-    // Job 17: pause shows its window, hides the HUD and stops game time; resume undoes it.
+    // Pause shows its window, hides the HUD and stops game time; resume undoes it.
     [Fact]
     public void PauseStopsTheGameAndResumeRestartsIt()
     {
@@ -89,7 +89,7 @@ public class SurvivalTests
         Assert.Equal(1, night.anim.playbackTime);
     }
 
-    // Job 18: a hit lowers hp, the bar's fills follow in turn, the red flash fades; a fatal hit has no
+    // A hit lowers hp, the bar's fills follow in turn, the red flash fades; a fatal hit has no
     // flash, and a hit on the dead player is not a second death.
     [Fact]
     public void HitLowersHealthAndFlashesRed()
