@@ -14,60 +14,58 @@ public class Lighting : MonoBehaviour {
     
     public void Start() {
 	
-        Vector3[] verc = CloudMesh.mesh.vertices;
         // Only cloud vertices with y and z at least -5 are candidates for lightning points.
-        Coords = verc.Where(x => x.y >= -5 && x.z >= -5).ToList();
+        Coords = CloudMesh.mesh.vertices.Where(x => x.y >= -5 && x.z >= -5).ToList();
     }
 
 	[ContextMenu("GenerateLighting")]
     void GenerateLighting () {//генерирует молнию
-        Vector3[] cord = new Vector3[6];
+        Vector3[] points = new Vector3[6];
         // The bolt starts fixed at (0, 21, 0), and each next point is picked in a lower band.
-        cord[0] = new Vector3(0, 21, 0);
+        points[0] = new Vector3(0, 21, 0);
         float minx = -2, minz = -2, maxx = 2, maxz = 2,y = 0.75f;
 		// выбирает точки ниже точек которые были выбраны в предыдущей итерации
 
-        for (int i = 1; i < cord.Length; i++)
+        for (int i = 1; i < points.Length; i++)
         {
             // Candidates lie in a band of ±0.1 around y and within ±0.45 of the previous point in
             // x and z; the first point may be anywhere within ±2.
-            List<Vector3> lis = Coords.Where(p => p.y <= y + 0.1f && p.y >= y - 0.1f && p.z >= minz && p.z <= maxz && p.x >= minx && p.x <= maxx).ToList();
-            if(lis.Count != 0)
+            List<Vector3> candidates = Coords.Where(p => p.y <= y + 0.1f && p.y >= y - 0.1f && p.z >= minz && p.z <= maxz && p.x >= minx && p.x <= maxx).ToList();
+            if(candidates.Count != 0)
             {
-                cord[i] = lis[Random.Range(0, lis.Count)];
-                minx = cord[i].x - 0.45f;
-                minz = cord[i].z - 0.45f;
-                maxx = cord[i].x + 0.45f;
-                maxz = cord[i].z + 0.45f;
+                points[i] = candidates[Random.Range(0, candidates.Count)];
+                minx = points[i].x - 0.45f;
+                minz = points[i].z - 0.45f;
+                maxx = points[i].x + 0.45f;
+                maxz = points[i].z + 0.45f;
                 y -= 0.25f;
                 // Points are picked in mesh units and scaled by 5 into world space, e.g. y 0.75
                 // becomes 3.75.
-                cord[i] *= 5;
+                points[i] *= 5;
             }
             else
             {
                 // With no candidate the point drops to the origin, and the search window stays as
                 // before.
-                cord[i] = Vector3.zero;
+                points[i] = Vector3.zero;
             }
         }
 		
 		// The flash light sits at the third point of the bolt and faces the origin.
-		ShineLight.transform.position = cord[2];
-		ShineLight.transform.rotation = Quaternion.LookRotation(Vector3.zero - cord[2]);
+		ShineLight.transform.position = points[2];
+		ShineLight.transform.rotation = Quaternion.LookRotation(Vector3.zero - points[2]);
         objectLighting.SetVertexCount(6);//молния
-        objectLighting.SetPositions(cord);
+        objectLighting.SetPositions(points);
 
         auraLighting.SetVertexCount(3);//аура молнии
-        auraLighting.SetPosition(0, cord[0]);
-        auraLighting.SetPosition(1, cord[2]);
-        auraLighting.SetPosition(2, cord[5]);
+        auraLighting.SetPosition(0, points[0]);
+        auraLighting.SetPosition(1, points[2]);
+        auraLighting.SetPosition(2, points[5]);
     }
 
 
     IEnumerator Boom()
     {
-		float _lifeTime = 0;
 		ShineLight.gameObject.SetActive(true);
         Color StartColor = new Color32(223, 154 ,154,0), EndColor = new Color32(0, 23, 255,0);
 

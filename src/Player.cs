@@ -110,15 +110,14 @@ public class Player : MonoBehaviour, IBattleUnit{
 
 
 	/// <summary>
-	/// damageParam must hold a float amount at index 0 and a Transform at index 1; other types
-	/// throw on the cast.
+	/// damageParam holds a float amount at index 0, and another type there throws on the cast; the
+	/// attacker's Transform at index 1 is not used here.
 	/// </summary>
 	public void Damage(object[] damageParam){
 		// A dead player takes no more hits, so his death is handled once.
 		if (IDie) return;
-		float Damage = (float)damageParam[0];
-		Transform Enemy = (Transform)damageParam[1];
-		hp -= Damage;
+		float damage = (float)damageParam[0];
+		hp -= damage;
 		// Death is only handled when someone listens to IDieEvent; with no listener hp can go
 		// below zero and the player keeps going. SaveOnDeath must be set, or it throws.
 		if (hp <= 0 && IDieEvent!=null){

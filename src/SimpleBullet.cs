@@ -39,14 +39,13 @@ public class SimpleBullet : BaseBullet
 
     IEnumerator BulletFly()
     {
-        Vector3 diraction = EndPosition - bulletInfo.StartBulletPosition;
         Vector3 point1 = bulletInfo.StartBulletPosition;
 
         bulletPath.SetPosition(0, point1);
         bulletPath.SetPosition(1, EndPosition);
         Color startLineColor = Color.yellow;
-        Color endLintColor = Color.yellow;
-        bulletPath.SetColors(startLineColor, endLintColor);
+        Color endLineColor = Color.yellow;
+        bulletPath.SetColors(startLineColor, endLineColor);
         Color EndColor = Color.yellow.SetAlpha(0);
 
         while (true)
@@ -56,8 +55,8 @@ public class SimpleBullet : BaseBullet
 
 
             startLineColor = Color.Lerp(startLineColor, EndColor, speed);
-            endLintColor = Color.Lerp(endLintColor, EndColor, speed);
-            bulletPath.SetColors(startLineColor, endLintColor);
+            endLineColor = Color.Lerp(endLineColor, EndColor, speed);
+            bulletPath.SetColors(startLineColor, endLineColor);
 
             point1 = Vector3.MoveTowards(point1, EndPosition, speed);
 
@@ -65,8 +64,8 @@ public class SimpleBullet : BaseBullet
 
             if (startLineColor.a.Approximately(0, 0.001f))
             {
-                endLintColor = startLineColor = EndColor;
-                bulletPath.SetColors(startLineColor, endLintColor);
+                endLineColor = startLineColor = EndColor;
+                bulletPath.SetColors(startLineColor, endLineColor);
                 break;
             }
 
