@@ -18,10 +18,8 @@ public class BigSpiderEnemy : BaseEnemy {
                     StartAttacking(hit.transform);
                 }
             } else if(hit.transform.CompareTag("Enemy")) {
-                var tmp = hit.transform.GetComponent<BaseEnemy>();
-                var type = tmp.typeEnemy;
                 // Enemies of a friendly type are not attacked.
-                if(FriendEnemy.Contains(type)) continue;
+                if(FriendEnemy.Contains(hit.transform.GetComponent<BaseEnemy>().typeEnemy)) continue;
     
                 if (stateAI != StateAI.Attack) {
                     StartAttacking(hit.transform);

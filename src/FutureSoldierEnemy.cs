@@ -37,11 +37,10 @@ public class FutureSoldierEnemy : BaseEnemy {
 			}else if(rayHit.transform.CompareTag("Enemy")){
 				
 				BaseEnemy enemyLocal = rayHit.transform.GetComponent<BaseEnemy>();
-				TypeFauna localType = enemyLocal.typeEnemy;
 				
 				// A friendly mob is pulled into this fight only when this one is attacking and it
 				// is not.
-				if(FriendEnemy.Contains(localType))
+				if(FriendEnemy.Contains(enemyLocal.typeEnemy))
 				{
 					if(this.stateAI == StateAI.Attack && enemyLocal.stateAI != StateAI.Attack)
 						enemyLocal.StartAttacking(this.ActiveBattleUnit.GetTranform());

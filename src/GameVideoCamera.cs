@@ -40,7 +40,7 @@ public class GameVideoCamera : MonoBehaviour {
 			myTransform.eulerAngles = myTransform.eulerAngles.SetY(Mathf.PingPong(Time.time * 5, maxAngle - minAngle) + minAngle);
 			// PingPong between 0 and 2 cast to int gives 0 or 1, so the lamp blinks about every
 			// 0.2 s.
-			Lamp.SetActive((Convert.ToBoolean((int)Mathf.PingPong(Time.time * 5, 2))));
+			Lamp.SetActive(Convert.ToBoolean((int)Mathf.PingPong(Time.time * 5, 2)));
 		}
 		if(WhereSee != null)//если видит цель
 		{

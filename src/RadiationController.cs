@@ -24,7 +24,7 @@ public class RadiationController : MonoBehaviour {
 		if (Time.time - timewait> 2f){
 			timewait = Time.time;
 			foreach (var radSource in Radiationsources){
-				radSource.gameObject.SetActive(Vector3.Distance(player.transform.position,radSource.transform.position) < maxRadius ? true : false);
+				radSource.gameObject.SetActive(Vector3.Distance(player.transform.position,radSource.transform.position) < maxRadius);
 			}
 		}
 	}

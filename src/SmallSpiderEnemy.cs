@@ -24,9 +24,8 @@ public class SmallSpiderEnemy : BaseEnemy {
 			}else if(rayHit.transform.CompareTag("Enemy")){
 				
 				BaseEnemy enemyLocal = rayHit.transform.GetComponent<BaseEnemy>();
-				TypeFauna localType = enemyLocal.typeEnemy;
 				
-				if(FriendEnemy.Contains(localType))
+				if(FriendEnemy.Contains(enemyLocal.typeEnemy))
 				{
 					if(this.stateAI == StateAI.Attack && enemyLocal.stateAI != StateAI.Attack)
 						enemyLocal.StartAttacking(this.ActiveBattleUnit.GetTranform());

@@ -22,10 +22,8 @@ public partial class ZombieEnemy : BaseEnemy
                 if(stateAI != StateAI.Attack) StartAttacking(results[i].transform);
             }else if (results[i].transform.CompareTag("Enemy"))
             {
-                BaseEnemy TargetedEnemy = results[i].transform.GetComponent<BaseEnemy>();
-                TypeFauna CheckType = TargetedEnemy.typeEnemy;
                 // Creatures whose type is listed in FriendEnemy are never attacked.
-                if (FriendEnemy.Contains(CheckType)) continue;
+                if (FriendEnemy.Contains(results[i].transform.GetComponent<BaseEnemy>().typeEnemy)) continue;
                 if (stateAI != StateAI.Attack) StartAttacking(results[i].transform);
             }
         }

@@ -60,7 +60,7 @@ public class Zone : MonoBehaviour {
 		bool prevActive = this.gameObject.activeSelf;
 
 		// Active within 55 units beyond the zone radius.
-		this.gameObject.SetActive(Vector3.Distance(player.position, CenterZone) < RadiusZone + 55 ? true : false);
+		this.gameObject.SetActive(Vector3.Distance(player.position, CenterZone) < RadiusZone + 55);
 
 		// Mobs are notified unless the zone stayed inactive.
 		if(prevActive == this.gameObject.activeSelf && ! this.gameObject.activeSelf)
