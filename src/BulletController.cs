@@ -55,8 +55,8 @@ public class BulletController : MonoBehaviour{
 	/// An empty pool grows by a whole batch of Count. A rocket is returned inactive, outside
 	/// activeBullets, and with no end handler attached.
 	/// </summary>
-	public BaseBullet GetBullet(TypeWeapon tp, Transform newparent){
-		var classBullet = GetClassBullet(tp);
+	public BaseBullet GetBullet(TypeWeapon weapon, Transform newparent){
+		var classBullet = GetClassBullet(weapon);
 		BaseBullet needObj = null;
 		if (object.Equals(classBullet, typeof(SimpleBullet))){
 			if (SimpleBullets.Count == 0){

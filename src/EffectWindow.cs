@@ -41,7 +41,7 @@ public class EffectWindow : MonoBehaviour
 		{
 			// Only large hits shake the camera and vibrate; player control is off until the shake
 			// ends.
-			StartCoroutine("CoroutineSakeCamera");
+			StartCoroutine("CoroutineShakeCamera");
 		}
 	}
 	public void ShowDeath()
@@ -82,7 +82,7 @@ public class EffectWindow : MonoBehaviour
 		}
 	}
 
-	IEnumerator CoroutineSakeCamera()//трясет камеру при получении урона
+	IEnumerator CoroutineShakeCamera()//трясет камеру при получении урона
 	{
 		int count = 30;
 		Handheld.Vibrate();
@@ -111,7 +111,7 @@ public class EffectWindow : MonoBehaviour
 		// Stops the fading damage flash so it does not fight the darkening, and the camera shake so
 		// its end does not give the dead player control back.
 		StopCoroutine("CoroutineShowDamage");
-		StopCoroutine("CoroutineSakeCamera");
+		StopCoroutine("CoroutineShakeCamera");
 		PersanController.enabled = false;
 		
 		Color color = DamageImage.color;

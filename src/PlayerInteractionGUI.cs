@@ -39,10 +39,10 @@ public class PlayerInteractionGUI : MonoBehaviour{
 	/// <summary>
 	/// The damage flash is shown only while hp stays above zero.
 	/// </summary>
-	public void PlayerGetDamage(float HP, bool ISLargeDamage){
-		RefreshHP(HP);
-		if (HP>0)
-			ShowDamagePlayer(ISLargeDamage);
+	public void PlayerGetDamage(float value, bool IsLargeDamage){
+		RefreshHP(value);
+		if (value>0)
+			ShowDamagePlayer(IsLargeDamage);
 	}
 	public void RefreshSatiety(float value){
 		if (value < 0.3f){
@@ -78,7 +78,7 @@ public class PlayerInteractionGUI : MonoBehaviour{
 	}
 
 
-	#region Get Resource Buttoon
+	#region Get Resource Button
 
 	/// <summary>
 	/// Every resource tag that can be picked up uses the same button; other tags give null, which

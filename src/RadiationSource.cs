@@ -7,8 +7,8 @@ public class RadiationSource : MonoBehaviour {
 	public float RadiationFonSource;
 	private Player player;
 	public AudioSource audioGeiger;
-	public void Init(Player playerTransf){
-		player = playerTransf;
+	public void Init(Player player){
+		this.player = player;
 	}
 	private float nowDist = 100;
 	/// <summary>

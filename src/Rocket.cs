@@ -70,13 +70,13 @@ public class Rocket : MonoBehaviour
         Explosion.gameObject.SetActive(true);
 
         //damage
-        List<RaycastHit> Allexplods = Physics.SphereCastAll(transform.position, 10, transform.forward, 0, ~(1 << 11)).Where(x => x.transform.CompareTag("Enemy") | x.transform.CompareTag("Player")).ToList();
-        foreach (RaycastHit explods in Allexplods)
+        List<RaycastHit> targets = Physics.SphereCastAll(transform.position, 10, transform.forward, 0, ~(1 << 11)).Where(x => x.transform.CompareTag("Enemy") | x.transform.CompareTag("Player")).ToList();
+        foreach (RaycastHit target in targets)
         {
             // Damage falls linearly from 100 at the centre to 0 at 10 units: a target 4 units away
             // takes 60. Only Enemy- or Player-tagged hits count.
-            float damage = 100 -  Mathf.Clamp01(Vector3.Distance(explods.transform.position, transform.position) / 10f) * 100;
-                explods.transform.SendMessage("Damage", new object[] { damage, Source }, SendMessageOptions.DontRequireReceiver);
+            float damage = 100 -  Mathf.Clamp01(Vector3.Distance(target.transform.position, transform.position) / 10f) * 100;
+            target.transform.SendMessage("Damage", new object[] { damage, Source }, SendMessageOptions.DontRequireReceiver);
         }
 
 
