@@ -6,7 +6,7 @@ namespace UnityEngine
     public static class Time
     {
         public static float time => (float)Engine.time;
-        public static float deltaTime { get; internal set; } = 0.02f;   // the same value inside FixedUpdate
+        public static float deltaTime { get; internal set; } = Engine.FrameSeconds;   // the same value inside FixedUpdate
         public static int frameCount { get; internal set; }
         public static float timeScale { get; set; } = 1f;
     }

@@ -60,7 +60,7 @@ namespace UnityEngine
             hits.Clear();
             Vector3 origin = transform.position;
             Quaternion rot = transform.rotation;
-            float maxAngle = coneAngle * MathF.PI / 180f;
+            float maxAngle = coneAngle * Mathf.Deg2Rad;
             for (int i = 0; i < pelletCount; i++)
             {
                 float a = maxAngle * MathF.Sqrt((i + 0.5f) / pelletCount), b = i * 2.39996323f;

@@ -90,7 +90,7 @@ namespace UnityEngine
         public static Camera main =>
             Engine.ActiveComponents<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera"));
 
-        float TanHalfFov => MathF.Tan(fieldOfView * 0.5f * MathF.PI / 180f);
+        float TanHalfFov => MathF.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
 
         // From the camera through that point of its view ((0,0) bottom left, (1,1) top right).
         public Ray ViewportPointToRay(Vector3 position)
