@@ -135,10 +135,10 @@ public class EnemyController : MonoBehaviour {
     /// </summary>
     /// <param name="enemyBattle">Enemy battle.</param>
     public void EnemyDieHandler(IBattleUnit enemyBattle) {
-        var script = enemyBattle.GetTranform().GetComponent<BaseEnemy>();
-        List<BaseEnemy> NeedPool = GetNeedPool(script.typeEnemy);
+        var enemy = enemyBattle.GetTranform().GetComponent<BaseEnemy>();
+        List<BaseEnemy> NeedPool = GetNeedPool(enemy.typeEnemy);
         if(NeedPool == null) return;
-        NeedPool.Add(script);
+        NeedPool.Add(enemy);
     }
 
     /// <summary>
