@@ -16,7 +16,7 @@ namespace UnityEngine
         internal static double time;        // game time, seconds
         internal static bool loading;       // a scene builder is running: Awake is deferred
         internal static int? pendingScene;
-        internal static event Action Resetting; // part B's statics clear themselves here
+        internal static event Action Resetting; // other stand-in types' statics clear themselves here
         static int fixedSteps, frameEnds;
         internal const float FrameSeconds = 0.02f;
 
