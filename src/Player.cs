@@ -110,8 +110,8 @@ public class Player : MonoBehaviour, IBattleUnit{
 
 
 	/// <summary>
-	/// damageParam holds a float amount at index 0, and another type there throws on the cast; the
-	/// attacker's Transform at index 1 is not used here.
+	/// damageParam must hold a float amount at index 0, or the cast throws; the attacker's Transform
+	/// at index 1 is not used here.
 	/// </summary>
 	public void Damage(object[] damageParam){
 		// A dead player takes no more hits, so his death is handled once.
